@@ -84,5 +84,8 @@ static void Show()
         Scenes.mixer.GetFloat(channel, out float value);
         Console.WriteLine("mixer " + channel + " " + (value + 0f));
     }
-    Social.reported.ForEach(r => Console.WriteLine("platform " + r.id + " " + r.value));
+    foreach (var reports in Social.reported.GroupBy(r => r.id))
+    {
+        Console.WriteLine("platform " + reports.Key + " x" + reports.Count() + ": " + string.Join(" ", reports.Select(r => r.value).Distinct()));
+    }
 }

@@ -137,7 +137,7 @@ public static class Scenes
     static void Customisation()
     {
         Buttons();
-        GameObject bigButton = new GameObject("BigButton");
+        GameObject bigButton = Add<Image>("BigButton").gameObject;
         bigButton.SetActive(false);
         for (int i = 1; i <= 20; i++)
         {
@@ -147,7 +147,9 @@ public static class Scenes
             ball.open = i % 10 != 5;
             ball.bigButton = bigButton;
             Add<Image>("Image", ball.transform).sprite = new Sprite { name = "ball" + i };
-            Add<HelpWindow>("HelpWindow", ball.transform).gameObject.SetActive(false);
+            Text help = Add<Text>("HelpWindow", ball.transform);
+            help.text = "Locked";
+            help.With<HelpWindow>().gameObject.SetActive(false);
         }
     }
 

@@ -49,5 +49,24 @@ public abstract class GameTest
         return Find<Text>(name).text;
     }
 
-    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+    /// <summary>
+    /// Runs the endless game frame by frame and lists each shape as it appears, with the clock's
+    /// second and the frame.
+    /// </summary>
+    protected static List<(int second, int frame, string name)> Spawns(int seconds, System.Action eachFrame)
+    {
+        CreateBlock create = Scenes.Find<CreateBlock>()[0];
+        List<(int, int, string)> spawned = new List<(int, int, string)>();
+        for (int frame = 0; frame < seconds * 50; frame++)
+        {
+            eachFrame();
+            GameObject last = create.lastElement;
+            Engine.Run(Engine.step);
+            if (create.lastElement != last)
+            {
+                spawned.Add((Global.minut * 60 + Global.second, frame, create.lastElement.name.Substring(0, 2)));
+            }
+        }
+        return spawned;
+    }
 }

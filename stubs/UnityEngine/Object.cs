@@ -224,7 +224,8 @@ namespace UnityEngine
                 routines.Remove(routine);
                 return;
             }
-            routine.at = Engine.time + (routine.steps.Current is WaitForSeconds wait ? wait.seconds : 0);
+            // yield return null waits for the next frame.
+            routine.at = Engine.time + (routine.steps.Current is WaitForSeconds wait ? wait.seconds : Engine.step);
         }
     }
 
