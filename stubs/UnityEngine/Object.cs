@@ -54,14 +54,14 @@ namespace UnityEngine
             copy.transform.position = parent.position + original.transform.position;
             foreach (Component component in original.components.Where(c => !(c is Transform)))
             {
-                Component field = (Component)component.MemberwiseClone();
-                field.gameObject = copy;
-                if (field is MonoBehaviour behaviour)
+                Component copied = (Component)component.MemberwiseClone();
+                copied.gameObject = copy;
+                if (copied is MonoBehaviour behaviour)
                 {
                     behaviour.awoken = behaviour.started = false;
                     behaviour.routines = new List<Routine>();
                 }
-                copy.components.Add(field);
+                copy.components.Add(copied);
             }
             foreach (Transform child in original.transform.children)
             {
