@@ -71,6 +71,7 @@ public class CreateBlock : MonoBehaviour
 
         while (true)
         {
+            bool[] shownBefore = (bool[])allFigure.Clone();
             // Bands: seven 12-wide bands for slots 0-6 (84%), then 4, 2, 1, 1, and four 2-wide
             // bands for slots 13-16.
             random = Random.Range(0, 100);
@@ -359,10 +360,11 @@ public class CreateBlock : MonoBehaviour
 
             count++;
 
-            // Every tenth spawn, the block just created is destroyed and replaced by slot 10 or 11
-            // (Range max is exclusive).
+            // Every tenth spawn, the block just created is destroyed before it is shown, its flag
+            // is taken back, and it is replaced by slot 10 or 11 (Range max is exclusive).
             if(count == 10)
             {
+                Destroy(lastElement);
                 if (waitingTime <= 1.4f)
                 {
                     if (waitingTime == 1f)
@@ -371,9 +373,9 @@ public class CreateBlock : MonoBehaviour
                     }
                     yield return new WaitForSeconds(0.2f);
                 }
-                Destroy(lastElement);
                 random = Random.Range(10, 12);
                 lastElement = Instantiate(horesontal[random], transform);
+                allFigure = shownBefore;
                 allFigure[random] = true;
                 count = 0;
             }

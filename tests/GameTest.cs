@@ -62,7 +62,7 @@ public abstract class GameTest
             eachFrame();
             GameObject last = create.lastElement;
             Engine.Run(Engine.step);
-            if (create.lastElement != last)
+            if (create.lastElement != last && create.lastElement != null)
             {
                 spawned.Add((Global.minut * 60 + Global.second, frame, create.lastElement.name.Substring(0, 2)));
             }

@@ -10,15 +10,21 @@ public class RuleTests : GameTest
     [Fact]
     public void SpawnsPaceByTheClockAndSwapEveryTenthShape()
     {
+        UnityEngine.Random.InitState(4);
         Click("PlayGame");
-        var spawned = Spawns(90, () => { });
+        int frame = 0, unlocked = 0;
+        var spawned = Spawns(280, () => unlocked = Social.reported.Count == 0 ? ++frame : unlocked);
         var pairs = spawned.Zip(spawned.Skip(1)).ToList();
 
         // 2.8 s apart in the first half minute, 2.4 s after the first minute.
         Assert.All(pairs.Where(p => p.Second.second < 30), p => Assert.Equal(140, p.Second.frame - p.First.frame));
         Assert.Contains(pairs, p => p.First.second >= 60 && p.Second.frame - p.First.frame == 120);
-        Assert.Equal(3, spawned.Count(s => s.name == "12" || s.name == "13"));
+        Assert.Equal(3, spawned.Count(s => s.second < 90 && (s.name == "12" || s.name == "13")));
+
+        // The swapped-out shape never shows, even at the fastest paces, and does not count toward
+        // the achievement for all shapes.
         Assert.All(spawned.Where((s, i) => i % 10 == 9), s => Assert.Contains(s.name, new[] { "12", "13" }));
+        Assert.True(Social.reported.Count == 0 || spawned.Where(s => s.frame < unlocked).Select(s => s.name).Distinct().Count() == 17);
     }
 
     [Fact]
