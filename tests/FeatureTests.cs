@@ -4,9 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One test a job of the plan, driven as the example drives the game.
+/// One test a feature of the game, driven as the example drives it.
 /// </summary>
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
     // Shapes that a band holds back for the first 30 seconds, and for the first minute.
     static readonly string[] late = { "08", "10", "15", "16", "17", "18" };
