@@ -82,6 +82,7 @@ static void Show()
     foreach (string channel in new[] { "Music", "Effect" })
     {
         Scenes.mixer.GetFloat(channel, out float value);
+        // Adding 0 prints a full volume's -0 dB as 0.
         Console.WriteLine("mixer " + channel + " " + (value + 0f));
     }
     foreach (var reports in Social.reported.GroupBy(r => r.id))
